@@ -1,0 +1,84 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Round rules: the round is won when enemiesToKill enemies die and lost when gameTime runs out.
+/// </summary>
+public class GameController : MonoBehaviour
+{
+    [SerializeField]
+    private int enemiesToKill;
+    private int currentKilledEnemies;
+    public float gameTime;
+    float currentGameTime;
+    public Text killedEnemiesText;
+    public Text timeText;
+    string _time;
+    public static GameController Instance;
+    private void Awake()
+    {
+        // Static access point. The last GameController to run Awake is the one used.
+        Instance = this;
+    }
+    // Start is called before the first frame update
+    void Start()
+    {
+        currentGameTime = gameTime;
+        _time = XLocalization.Get("Time");
+        killedEnemiesText.text = XLocalization.Get("Kill enemies") + ": " + currentKilledEnemies.ToString() + "/" + enemiesToKill.ToString();
+        // Only the minutes and seconds parts are shown, so 3725 s displays as 02 : 05.
+        string timeStr = string.Format("{0} : {1} : {2}", _time, System.TimeSpan.FromSeconds(currentGameTime).Minutes.ToString("00"), System.TimeSpan.FromSeconds(currentGameTime).Seconds.ToString("00"));
+        timeText.text = timeStr;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if(GameMenu.Instance.state != GameState.Game)
+        {
+            return;
+        }
+        if(currentGameTime > 0)
+        {
+            currentGameTime -= Time.deltaTime;
+            
+        } else
+        {
+            try
+            {
+                GameMenu.Instance.OnReplaySuccess += RestoreTime;
+            }
+            catch
+            {
+
+            }
+            GameMenu.Instance.OnReplaySuccess += RestoreTime;
+            // The round is lost on time. A successful replay calls RestoreTime.
+            GameMenu.Instance.OnEnd(false, 0, 0, -1);
+        }
+    }
+
+    private void FixedUpdate()
+    {
+        // Redrawn every physics step, whatever the game state.
+        string timeStr = string.Format("{0} : {1} : {2}", _time, System.TimeSpan.FromSeconds(currentGameTime).Minutes.ToString("00"), System.TimeSpan.FromSeconds(currentGameTime).Seconds.ToString("00"));
+        timeText.text = timeStr;
+    }
+
+    public void RestoreTime()
+    {
+        // A replay adds 60 seconds to the remaining time, which may already be below zero.
+        currentGameTime += 60;
+    }
+
+    public void KillEnemy()
+    {
+        currentKilledEnemies++;
+        killedEnemiesText.text = XLocalization.Get("Kill enemies") + ": " + currentKilledEnemies.ToString() + "/" + enemiesToKill.ToString();
+        // Reaching the kill goal ends the round as a win.
+        if (currentKilledEnemies >= enemiesToKill)
+        {
+            GameMenu.Instance.OnEnd(true, 0, 0, -1);
+        }
+    }
+}
