@@ -44,14 +44,6 @@ public class GameController : MonoBehaviour
             
         } else
         {
-            try
-            {
-                GameMenu.Instance.OnReplaySuccess += RestoreTime;
-            }
-            catch
-            {
-
-            }
             GameMenu.Instance.OnReplaySuccess += RestoreTime;
             // The round is lost on time. A successful replay calls RestoreTime.
             GameMenu.Instance.OnEnd(false, 0, 0, -1);

@@ -21,14 +21,14 @@ public class RaycastBasedWeapon : Weapon
     }
     protected override void Update()
     {
-        if (GameMenu.Instance.state != GameMenu.MenuState.GAMEPLAY)return;
+        if (GameMenu.Instance.state != GameState.Game)return;
         base.Update();
     }
     public override void Fire()
     {
         // Fire is public and can be called outside Update, so the gameplay-state check is repeated
         // here.
-        if(GameMenu.Instance.state != GameMenu.MenuState.GAMEPLAY)return;
+        if(GameMenu.Instance.state != GameState.Game)return;
         if(CAN_FIRE)
         {
             Raycast();
