@@ -162,7 +162,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum ForceMode { Force, Impulse, VelocityChange }
+    public enum ForceMode { Impulse, VelocityChange }
     public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
     public enum KeyCode { Escape }
 }
