@@ -95,6 +95,8 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
+            var cols = Colliders();
+            var solid = cols.Where(g => !g.isTrigger && g.GetComponent<Rigidbody>() == null).ToArray();
             foreach (var rb in Object.FindObjectsOfType<Rigidbody>().Where(r => !r.isKinematic))
             {
                 if (rb.useGravity) rb.velocity.y -= 9.81f * dt;
@@ -102,7 +104,7 @@ namespace UnityEngine
                 rb.transform.position = from + rb.velocity * dt;
                 Collider own = rb.GetComponent<Collider>();
                 if (own == null || !own.enabled || own.isTrigger || rb.velocity.y > 0) continue;
-                foreach (var ground in Colliders().Where(g => !g.isTrigger && g.GetComponent<Rigidbody>() == null))
+                foreach (var ground in solid)
                 {
                     Bounds b = own.bounds, g = ground.bounds;
                     float rise = g.max.y - b.min.y, fell = from.y - rb.transform.position.y;
@@ -114,7 +116,6 @@ namespace UnityEngine
                     }
                 }
             }
-            var cols = Colliders();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < cols.Length; i++)
                 for (int j = i + 1; j < cols.Length; j++)
