@@ -22,7 +22,6 @@ public class UINotification : MonoBehaviour, IPointerClickHandler
     }
     Queue<Notice> queue = new Queue<Notice>();
     Notice current;
-    float timeLeft;
 
     void Awake()
     {
@@ -46,14 +45,13 @@ public class UINotification : MonoBehaviour, IPointerClickHandler
         if (current != null)
         {
             text.text = current.text;
-            timeLeft = current.seconds;
         }
     }
 
     void Update()
     {
         // Counted in real time, so a notice still leaves while the game is paused.
-        if (current != null && (timeLeft -= Time.unscaledDeltaTime) <= 0)
+        if (current != null && (current.seconds -= Time.unscaledDeltaTime) <= 0)
         {
             ShowNext();
         }
