@@ -153,7 +153,10 @@ public class AchievementsManager
                 ach.AddProgress(count);
                 if (ach.Unlocked)
                 {
-                    OnUnlock(ach);
+                    if (OnUnlock != null)
+                    {
+                        OnUnlock(ach);
+                    }
                     // Uses RewardedXP for the level just reached, before any NextLevel call
                     // changes it.
                     AddXP(ach.RewardedXP);

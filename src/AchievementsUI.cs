@@ -33,6 +33,8 @@ public class AchievementsUI : MonoBehaviour
 
     void Start()
     {
+        // The copy that destroyed itself in Awake neither loads nor subscribes.
+        if (Instance != this) return;
         // Orientation is read once here; rotating the device later keeps the window chosen at
         // start.
         profileWindow = Screen.height > Screen.width ? profileWindowVertical : profileWindowHorizontal;

@@ -34,8 +34,10 @@ public class DestroyableObject : MonoBehaviour
     /// </summary>
     public virtual void TakeDamage(float damageCount)
     {
+        bool wasAlive = currentHealth > 0;
         currentHealth -= damageCount;
-        if (currentHealth <= 0)
+        // Death runs once: further hits before removal change health but kill nothing.
+        if (wasAlive && currentHealth <= 0)
         {
             DestroyObject();
         }
@@ -55,14 +57,15 @@ public class DestroyableObject : MonoBehaviour
         {
             Instantiate(destroyParticles, transform.position, Quaternion.identity);
         }
-        // Enemies count toward the kill goal and turn into a ragdoll. AI, navigation, animator and
-        // health bar are removed so they stop driving the body.
+        // Enemies count toward the kill goal and turn into a ragdoll. Enemy and AI scripts,
+        // navigation, animator and health bar are removed so they stop driving the body.
         if (gameObject.CompareTag("Enemy"))
         {
             AchievementsManager.AddProgress("Killer", 1);
             AchievementsManager.AddXP(1);
             GameController.Instance.KillEnemy();
             GetComponent<RagdollHelper>().Switch(true);
+            Destroy(GetComponent<Enemy>());
             Destroy(GetComponent<UnityStandardAssets.Characters.ThirdPerson.AICharacterControl>());
             Destroy(GetComponent<UnityEngine.NavMeshAgent>());
             Destroy(GetComponent<Animator>());

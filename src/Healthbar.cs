@@ -21,6 +21,8 @@ public class Healthbar : MonoBehaviour
     {
         if (dObj != null)
         {
+            // OnEnable has subscribed already; removing first keeps one subscription.
+            dObj.OnHealthChanged -= UpdateHealthBar;
             dObj.OnHealthChanged += UpdateHealthBar;
         }
     }

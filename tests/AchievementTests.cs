@@ -17,7 +17,13 @@ public class AchievementTests
     [Fact]
     public void UnlockAndLevelUpEachShowTheirNoticeInTurn()
     {
+        New();
+        AchievementsManager.LoadAchievements();
+        AchievementsManager.AddProgress("Killer", 1);
+        Assert.Equal(150, AchievementsManager.CurrentXP);
         var game = Started();
+        Object.Instantiate(GameObject.Find("AchievementsCanvas"), Vector3.zero, Quaternion.identity);
+        game.Run("wait 0.1");
         Assert.Equal("Kill 1 enemies", Killer.Description);
         AchievementsManager.AddProgress("Killer", 1);
         AchievementsManager.AddProgress("Killer", 1);

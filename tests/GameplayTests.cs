@@ -15,8 +15,11 @@ public class GameplayTests
         game.Run("wait 0.05");
         Assert.Equal(20, enemy.CurrentHealth);
         Assert.NotNull(GameObject.Find("Blood(Clone)"));
+        var bar = Get<Healthbar>("Enemy1Healthbar");
+        bar.gameObject.SetActive(false);
         game.Run("wait 0.25");
         Assert.Equal(10, enemy.CurrentHealth);
+        Assert.Equal(20 / 30f, bar.healthbar.fillAmount);
         game.Run("release Fire1");
         game.Run("aim 0 0 5");
         game.Run("hold Fire1");
@@ -148,6 +151,12 @@ public class GameplayTests
         Assert.Null(GameObject.Find("Enemy1Healthbar"));
         Assert.Null(enemy.GetComponent<NavMeshAgent>());
         Assert.Equal(1, AchievementsManager.GetAchievementByID("Killer").CurrentProgress);
+        Assert.Equal(150 + 1, AchievementsManager.CurrentXP);
+        Assert.Null(enemy.GetComponent<Enemy>());
+        game.Run("wait 0.1");
+        enemy.GetComponent<DestroyableObject>().TakeDamage(10);
+        game.Run("wait 0.1");
+        Assert.Equal("Kill enemies: 1/3", Get<UnityEngine.UI.Text>("KillsText").text);
         Assert.Equal(150 + 1, AchievementsManager.CurrentXP);
         game.Run("wait 2.5");
         Assert.True(enemy != null);
