@@ -64,7 +64,7 @@ public class AchievementPanel : MonoBehaviour, IPointerClickHandler
         if (progressImage != null)
         {
             // Progress is not capped, so the ratio can exceed 1.
-            progressImage.fillAmount = (float)ach.CurrentProgress / (float)ach.MaxProgress;
+            progressImage.fillAmount = (float)ach.CurrentProgress / ach.MaxProgress;
         }
     }
 

@@ -36,7 +36,7 @@ public class Bullet : MonoBehaviour
             }
         }
 
-        ParticleSystem part = Instantiate(hitParticles, transform.position, transform.rotation) as ParticleSystem;
+        ParticleSystem part = Instantiate(hitParticles, transform.position, transform.rotation);
         Destroy(part.gameObject, part.duration);
         Destroy(gameObject);
     }

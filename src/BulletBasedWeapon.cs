@@ -45,7 +45,7 @@ public class BulletBasedWeapon : Weapon
 
     void InstantiateBullet()
     {
-        GameObject bullet = Instantiate(bulletPrefab, shotPoint.position, shotPoint.rotation) as GameObject;
+        GameObject bullet = Instantiate(bulletPrefab, shotPoint.position, shotPoint.rotation);
         // VelocityChange ignores the bullet's mass, so shotForce is the launch speed itself.
         bullet.GetComponent<Rigidbody>().AddForce(shotPoint.forward * shotForce, ForceMode.VelocityChange);
         // The weapon's damage replaces whatever value the prefab carries.

@@ -163,7 +163,7 @@ public class Enemy : MonoBehaviour
     {
         if(target != null)
         {
-            Bullet bul = Instantiate(bullet, shotPoint.position, shotPoint.rotation) as Bullet;
+            Bullet bul = Instantiate(bullet, shotPoint.position, shotPoint.rotation);
             Vector3 targetPosition = target.GetComponent<Collider>().bounds.center;
             bul.transform.LookAt(targetPosition);
             bul.GetComponent<Rigidbody>().AddForce(bul.transform.forward * shotForce, ForceMode.VelocityChange);

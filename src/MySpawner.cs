@@ -64,7 +64,7 @@ public class MySpawner : MonoBehaviour
         waitForSpawn = true;
         yield return new WaitForSeconds(delay);
         // The int overload excludes the upper bound, so every prefab index can be picked.
-        spawnedObject = Instantiate(prefabs[UnityEngine.Random.RandomRange(0, prefabs.Length)], transform.position, Quaternion.identity) as GameObject;
+        spawnedObject = Instantiate(prefabs[UnityEngine.Random.RandomRange(0, prefabs.Length)], transform.position, Quaternion.identity);
         waitForSpawn = false;
     }
 

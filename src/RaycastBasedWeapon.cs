@@ -52,14 +52,14 @@ public class RaycastBasedWeapon : Weapon
             if (obj != null)
             {
                 obj.TakeDamage(damage);
-                ParticleSystem atom = Instantiate(bloodps, hit.point, Quaternion.identity) as ParticleSystem;
+                ParticleSystem atom = Instantiate(bloodps, hit.point, Quaternion.identity);
                 // Effect instances are destroyed after 0.1 s whatever the particle system's own
                 // duration.
                 Destroy(atom.gameObject, 0.1f);
             }
             else
             {
-                ParticleSystem atom = Instantiate(ps, hit.point, Quaternion.identity) as ParticleSystem;
+                ParticleSystem atom = Instantiate(ps, hit.point, Quaternion.identity);
                 Destroy(atom.gameObject, 0.1f);
             }
             
