@@ -27,8 +27,7 @@ public class GameController : MonoBehaviour
         _time = XLocalization.Get("Time");
         killedEnemiesText.text = XLocalization.Get("Kill enemies") + ": " + currentKilledEnemies.ToString() + "/" + enemiesToKill.ToString();
         // Only the minutes and seconds parts are shown, so 3725 s displays as 02 : 05.
-        string timeStr = string.Format("{0} : {1} : {2}", _time, System.TimeSpan.FromSeconds(currentGameTime).Minutes.ToString("00"), System.TimeSpan.FromSeconds(currentGameTime).Seconds.ToString("00"));
-        timeText.text = timeStr;
+        timeText.text = string.Format("{0} : {1} : {2}", _time, System.TimeSpan.FromSeconds(currentGameTime).Minutes.ToString("00"), System.TimeSpan.FromSeconds(currentGameTime).Seconds.ToString("00"));
     }
 
     // Update is called once per frame
@@ -53,8 +52,7 @@ public class GameController : MonoBehaviour
     private void FixedUpdate()
     {
         // Redrawn every physics step, whatever the game state.
-        string timeStr = string.Format("{0} : {1} : {2}", _time, System.TimeSpan.FromSeconds(currentGameTime).Minutes.ToString("00"), System.TimeSpan.FromSeconds(currentGameTime).Seconds.ToString("00"));
-        timeText.text = timeStr;
+        timeText.text = string.Format("{0} : {1} : {2}", _time, System.TimeSpan.FromSeconds(currentGameTime).Minutes.ToString("00"), System.TimeSpan.FromSeconds(currentGameTime).Seconds.ToString("00"));
     }
 
     public void RestoreTime()

@@ -64,7 +64,6 @@ public class Healthbar : MonoBehaviour
     public void UpdateHealthBar(float currentHP, float maxHP)
     {
         // Fill is the health fraction. For example, 30 of 120 gives 0.25.
-        float hp = currentHP / maxHP;
-        healthbar.fillAmount = hp;
+        healthbar.fillAmount = currentHP / maxHP;
     }
 }
