@@ -36,8 +36,8 @@ public class Bullet : MonoBehaviour
             }
         }
 
-        ParticleSystem part = Instantiate(hitParticles, transform.position, transform.rotation);
-        Destroy(part.gameObject, part.duration);
+        ParticleSystem particles = Instantiate(hitParticles, transform.position, transform.rotation);
+        Destroy(particles.gameObject, particles.duration);
         Destroy(gameObject);
     }
 }

@@ -46,7 +46,7 @@ public class Enemy : MonoBehaviour
         GetComponent<DestroyableObject>().OnHealthChanged += Agro;
     }
 
-    void Agro(float a, float b)
+    void Agro(float currentHealth, float maxHealth)
     {
         target = FindObjectOfType<PlayerDestroyableObject>().transform;
     }

@@ -13,7 +13,7 @@ public class GameController : MonoBehaviour
     float currentGameTime;
     public Text killedEnemiesText;
     public Text timeText;
-    string _time;
+    string timeLabel;
     public static GameController Instance;
     private void Awake()
     {
@@ -24,10 +24,10 @@ public class GameController : MonoBehaviour
     void Start()
     {
         currentGameTime = gameTime;
-        _time = XLocalization.Get("Time");
+        timeLabel = XLocalization.Get("Time");
         killedEnemiesText.text = XLocalization.Get("Kill enemies") + ": " + currentKilledEnemies.ToString() + "/" + enemiesToKill.ToString();
         // Only the minutes and seconds parts are shown, so 3725 s displays as 02 : 05.
-        timeText.text = string.Format("{0} : {1} : {2}", _time, System.TimeSpan.FromSeconds(currentGameTime).Minutes.ToString("00"), System.TimeSpan.FromSeconds(currentGameTime).Seconds.ToString("00"));
+        timeText.text = string.Format("{0} : {1} : {2}", timeLabel, System.TimeSpan.FromSeconds(currentGameTime).Minutes.ToString("00"), System.TimeSpan.FromSeconds(currentGameTime).Seconds.ToString("00"));
     }
 
     // Update is called once per frame
@@ -52,7 +52,7 @@ public class GameController : MonoBehaviour
     private void FixedUpdate()
     {
         // Redrawn every physics step, whatever the game state.
-        timeText.text = string.Format("{0} : {1} : {2}", _time, System.TimeSpan.FromSeconds(currentGameTime).Minutes.ToString("00"), System.TimeSpan.FromSeconds(currentGameTime).Seconds.ToString("00"));
+        timeText.text = string.Format("{0} : {1} : {2}", timeLabel, System.TimeSpan.FromSeconds(currentGameTime).Minutes.ToString("00"), System.TimeSpan.FromSeconds(currentGameTime).Seconds.ToString("00"));
     }
 
     public void RestoreTime()

@@ -52,15 +52,15 @@ public class RaycastBasedWeapon : Weapon
             if (obj != null)
             {
                 obj.TakeDamage(damage);
-                ParticleSystem atom = Instantiate(bloodps, hit.point, Quaternion.identity);
+                ParticleSystem effect = Instantiate(bloodps, hit.point, Quaternion.identity);
                 // Effect instances are destroyed after 0.1 s whatever the particle system's own
                 // duration.
-                Destroy(atom.gameObject, 0.1f);
+                Destroy(effect.gameObject, 0.1f);
             }
             else
             {
-                ParticleSystem atom = Instantiate(ps, hit.point, Quaternion.identity);
-                Destroy(atom.gameObject, 0.1f);
+                ParticleSystem effect = Instantiate(ps, hit.point, Quaternion.identity);
+                Destroy(effect.gameObject, 0.1f);
             }
             
         }
